@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace DS.Contracts.DataContracts.Deployment
+{
+    [DataContract]
+    public class DeploymentResponse : BaseDTO
+    {
+        public DeploymentResponse()
+        {
+        }
+    }
+}
