@@ -27,7 +27,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             return res;
@@ -63,7 +63,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             return response;
@@ -85,7 +85,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
             }
             // Any reply containing "Error" counts as failure, including the default text used when
             // the call threw.
@@ -122,7 +122,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             return res;
@@ -151,7 +151,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             return res;
@@ -179,7 +179,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             return res;

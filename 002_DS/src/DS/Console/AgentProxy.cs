@@ -64,7 +64,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -86,7 +86,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -107,7 +107,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -143,7 +143,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -163,7 +163,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -187,7 +187,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 res = false;
             }
             finally
@@ -207,7 +207,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -227,7 +227,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally
@@ -247,7 +247,7 @@ namespace DS.Console
             }
             catch (Exception ex)
             {
-                Logger.Log(ex.Message, LogLevel.Critical);
+                Logger.Log(ex.Message, LogLevel.Error);
                 throw;
             }
             finally

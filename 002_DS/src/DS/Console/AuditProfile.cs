@@ -115,7 +115,7 @@ namespace DS.Console
         }
 
         /// <summary>
-        /// Runs every request in list order and stops at the first response whose status is Error.
+        /// Runs every request in list order and stops at the first response whose status is Failed.
         /// Returns false on failed agent validation or an agent error; any other exception is
         /// rethrown.
         /// </summary>
@@ -127,9 +127,9 @@ namespace DS.Console
             // assets.
             AuditResults.Clear();
 
-            // Every request is reset to Pending first, so a report written partway through shows
+            // Every request is reset to Waiting first, so a report written partway through shows
             // which requests were never reached.
-            InitStatus(AuditRequests, ProcessingStatus.Pending);
+            InitStatus(AuditRequests, ProcessingStatus.Waiting);
 
             //validate the agents. if there is an issue, break
             bool valid = ValidateAgents(AuditRequests);
@@ -158,7 +158,7 @@ namespace DS.Console
                             break;
                         }
 
-                        UpdateStatus(AuditRequests, request.ID, ProcessingStatus.Processing, "");
+                        UpdateStatus(AuditRequests, request.ID, ProcessingStatus.Running, "");
 
                         // Each request carries the profile's agent time limit to the agent.
                         request.MaxAgentRuntime = MaxAgentRunTime;
@@ -181,7 +181,7 @@ namespace DS.Console
                         SaveResults();
 
                         //if we have errored, there is no need to continue, break out of the loop
-                        if (response.Status == ProcessingStatus.Error)
+                        if (response.Status == ProcessingStatus.Failed)
                         {
                             result = false;
                             // Called before leaving the loop so the requests after the failed one

@@ -43,12 +43,12 @@ namespace DS.Console
                 buildr.AppendLine("        <enabled><![CDATA[" + req.Enabled + "]]></enabled>");
                 buildr.AppendLine("        <id><![CDATA[" + req.ID + "]]></id>");                
                 buildr.AppendLine("        <step><![CDATA[" + req.Step + "]]></step>");
-                // The enum name is written, for example "Script". Load parses it
+                // The enum name is written, for example "Command". Load parses it
                 // case-insensitively with Enum.Parse.
                 buildr.AppendLine("        <type><![CDATA[" + ((ProcessType)req.Type).ToString() + "]]></type>");
-                // Every type other than Script is cast to FileTransferRequest. Load makes the same
+                // Every type other than Command is cast to FileTransferRequest. Load makes the same
                 // split.
-                if (req.Type == ProcessType.Script)
+                if (req.Type == ProcessType.Command)
                 {
                     buildr.AppendLine("        <script><![CDATA[" + ((CommandRequest)req).Script + "]]></script>");
                 }
@@ -100,7 +100,7 @@ namespace DS.Console
                     {
                         string type = item.SelectSingleNode("type").InnerText;
                         ProcessType pType = (ProcessType)Enum.Parse(typeof(ProcessType), type, true);
-                        if (pType == ProcessType.Script)
+                        if (pType == ProcessType.Command)
                         {
                             CommandRequest req = new CommandRequest();
                             req.Type = pType;
@@ -164,7 +164,7 @@ namespace DS.Console
                     {
                         // server and path are required. id is optional and gets a new GUID when
                         // absent.
-                        AuditRequest req = new AuditRequest { DestinationServer = item.SelectSingleNode("server").InnerText, Path = item.SelectSingleNode("path").InnerText, Status = ProcessingStatus.Queued };                        
+                        AuditRequest req = new AuditRequest { DestinationServer = item.SelectSingleNode("server").InnerText, Path = item.SelectSingleNode("path").InnerText, Status = ProcessingStatus.Waiting };                        
                         try
                         {
                             req.ID = item.SelectSingleNode("id").InnerText;
@@ -189,7 +189,7 @@ namespace DS.Console
         }
 
         /// <summary>
-        /// Exact, case-sensitive match. Any other text, including null, maps to Invalid.
+        /// Exact, case-sensitive match. Any other text, including null, maps to Unknown.
         /// </summary>
         private static AssetType getAssetType(string assetType)
         {            
@@ -201,7 +201,7 @@ namespace DS.Console
             {
                 return AssetType.Directory;
             }
-            return AssetType.Invalid;
+            return AssetType.Unknown;
         }
 
         public static void SaveAuditProfile(AuditProfile profile)

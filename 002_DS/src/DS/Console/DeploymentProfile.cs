@@ -42,11 +42,11 @@ namespace DS.Console
 
         public void CopyProcess(string processID)
         {
-            // An unknown ID falls back to CMD here. The lookup below then returns a fresh blank
+            // An unknown ID falls back to Command here. The lookup below then returns a fresh blank
             // request, so a blank command step is appended.
             ProcessType type = this.GetProcessType(processID);
 
-            if (type == ProcessType.CMD)
+            if (type == ProcessType.Command)
             {
                 CommandRequest process = this.GetCommandProcess(processID);
                 // The new ID never matches an existing step, so the update call appends the copy
@@ -145,7 +145,7 @@ namespace DS.Console
             bool exists = true;
             // Only file transfer steps are searched. A command step with the same ID would not be
             // updated, and the request would be appended beside it.
-            List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.FTS);
+            List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.FileTransfer);
             foreach (FileTransferRequest deployment in deployments)
             {
                 if (deployment.ID == process.ID)
@@ -183,7 +183,7 @@ namespace DS.Console
             bool exists = true;
             // Only command steps are searched. A file transfer step with the same ID would not be
             // updated, and the request would be appended beside it.
-            List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.CMD);
+            List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.Command);
             foreach (CommandRequest deployment in deployments)
             {
                 if (deployment.ID == process.ID)
@@ -208,7 +208,7 @@ namespace DS.Console
         {
             BaseDeploymentRequest process = this.Processes.Find(p => p.ID == processID);
 
-            ProcessType type = ProcessType.CMD;
+            ProcessType type = ProcessType.Command;
             if (process != null)
                 type = process.Type;
 
@@ -254,7 +254,7 @@ namespace DS.Console
         {
             bool valid = true;
 
-            List<BaseDeploymentRequest> processes = this.Processes.FindAll(p => p.Type == ProcessType.FTS);
+            List<BaseDeploymentRequest> processes = this.Processes.FindAll(p => p.Type == ProcessType.FileTransfer);
             foreach (FileTransferRequest process in processes)
             {
                 if (process.Enabled)
@@ -263,7 +263,7 @@ namespace DS.Console
                     // are never checked.
                     if (!File.Exists(process.SourcePath) && !Directory.Exists(process.SourcePath))
                     {
-                        base.UpdateStatus(this.Processes, process.ID, ProcessingStatus.Error, "The source file/direcory could not be found: " + process.SourcePath);
+                        base.UpdateStatus(this.Processes, process.ID, ProcessingStatus.Failed, "The source file/direcory could not be found: " + process.SourcePath);
                         valid = false;
                     }
                 }
@@ -281,9 +281,9 @@ namespace DS.Console
         {
             bool success = true;
 
-            // Every step is reset to Pending before checking, so status and messages from an
+            // Every step is reset to Waiting before checking, so status and messages from an
             // earlier run do not reach the report.
-            this.InitStatus<BaseDeploymentRequest>(this.Processes, ProcessingStatus.Pending);
+            this.InitStatus<BaseDeploymentRequest>(this.Processes, ProcessingStatus.Waiting);
             // Sources are checked before agents, and both checks finish before any step runs, so a
             // bad plan changes nothing on the servers. A report is still written for the failed
             // check.
@@ -305,14 +305,14 @@ namespace DS.Console
             {
                 foreach (BaseDeploymentRequest process in this.Processes)
                 {
-                    // The first step that returns Error stops the run. The remaining steps keep
+                    // The first step that returns Failed stops the run. The remaining steps keep
                     // the state FailProcesses gave them.
                     if (!success)
                         break;
 
                     switch (process.Type)
                     {
-                        case ProcessType.CMD:
+                        case ProcessType.Command:
 
                             CommandRequest request = (CommandRequest)process;
                             if (request.Enabled)
@@ -324,7 +324,7 @@ namespace DS.Console
                                 DeploymentResponse processResponse = agent.RunCommand(request);
 
                                 this.UpdateStatus(this.Processes, processResponse.ID, processResponse.Status, processResponse.Message);
-                                if (processResponse.Status == ProcessingStatus.Error)
+                                if (processResponse.Status == ProcessingStatus.Failed)
                                 {
                                     success = false;
                                     this.FailProcesses(this.Processes);
@@ -333,7 +333,7 @@ namespace DS.Console
 
                             break;
 
-                        case ProcessType.FTS:
+                        case ProcessType.FileTransfer:
 
                             FileTransferRequest fileRequest = (FileTransferRequest)process;
                             if (fileRequest.Enabled)
@@ -368,7 +368,7 @@ namespace DS.Console
                                 DeploymentResponse processResponse = agent.UploadFile(fileRequest);
 
                                 this.UpdateStatus(this.Processes, processResponse.ID, processResponse.Status, processResponse.Message);
-                                if (processResponse.Status == ProcessingStatus.Error)
+                                if (processResponse.Status == ProcessingStatus.Failed)
                                 {
                                     success = false;
                                     this.FailProcesses(this.Processes);
@@ -449,8 +449,8 @@ namespace DS.Console
 
         private AssetType getAssetType(string path)
         {
-            AssetType assetType = AssetType.NotValid;
-            // Directories are checked first. A path that exists as neither gives NotValid, and
+            AssetType assetType = AssetType.Unknown;
+            // Directories are checked first. A path that exists as neither gives Unknown, and
             // then nothing is zipped.
             if (Directory.Exists(path))
                 assetType = AssetType.Directory;

@@ -70,6 +70,11 @@ namespace DS.Console
                 {
                     TreeNode newNode = new TreeNode("My Computer", (int)Explorer.ImageIndex.Computer, (int)Explorer.ImageIndex.Computer);
                     tvFolders.Nodes.Add(newNode);
+                    // Selecting this root lists the network's domains through tvFolders_AfterSelect.
+                    if (_canBrowseNetwork)
+                    {
+                        tvFolders.Nodes.Add(new TreeNode("Browse Network", (int)Explorer.ImageIndex.Computer, (int)Explorer.ImageIndex.Computer));
+                    }
 
                     //Get the drive list from the agent
                     BrowseResponse response = AgentManager.GetDrives(_server);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.DirectoryServices;
 
-namespace GALRALIX.Console
+namespace DS.Console
 {
     /// <summary>
     /// Enumerates the network through the WinNT directory provider, returning names only.

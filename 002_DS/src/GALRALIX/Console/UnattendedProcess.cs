@@ -1,7 +1,7 @@
 using System;
-using GALRALIX.Contracts;
+using DS.Contracts;
 
-namespace GALRALIX.Console
+namespace DS.Console
 {
     /// <summary>
     /// Runs one audit or deployment profile from two command-line arguments and returns 0 on
