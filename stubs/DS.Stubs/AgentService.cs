@@ -6,7 +6,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using DS.Contracts;
 using DS.Contracts.DataContracts;
@@ -202,11 +204,11 @@ namespace DS.Stubs
             try
             {
                 DirectoryInfo directory = new DirectoryInfo(local(request.Path));
-                foreach (FileInfo file in directory.GetFiles())
+                foreach (FileInfo file in directory.GetFiles().OrderBy(f => f.Name))
                 {
                     response.Files.Add(file.Name);
                 }
-                foreach (DirectoryInfo folder in withFolders ? directory.GetDirectories() : new DirectoryInfo[0])
+                foreach (DirectoryInfo folder in withFolders ? directory.GetDirectories().OrderBy(f => f.Name) : Enumerable.Empty<DirectoryInfo>())
                 {
                     response.Folders.Add(new Folder { Path = folder.FullName, Name = folder.Name, ImageIndex = ClosedFolder, SelectIndex = OpenFolder });
                 }
@@ -233,11 +235,12 @@ namespace DS.Stubs
         }
 
         /// <summary>
-        /// The console sends Windows paths; on a Unix machine their backslashes are separators.
+        /// The console sends Windows paths; on a Unix machine their backslashes are separators, and
+        /// the Explorer's "/\tmp" is /tmp.
         /// </summary>
         private static string local(string path)
         {
-            return Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
+            return Path.DirectorySeparatorChar == '/' ? Regex.Replace(path, @"[\\/]+", "/") : path;
         }
     }
 }

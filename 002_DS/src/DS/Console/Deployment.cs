@@ -79,6 +79,7 @@ namespace DS.Console
         private void showProfile(DeploymentProfile profile)
         {
             _profile = profile;
+            _profile.InitStatus(_profile.Processes);
             _selectedID = null;
             txtName.Text = profile.Name;
             txtReportPath.Text = profile.ReportPath;
@@ -305,7 +306,7 @@ namespace DS.Console
             try
             {
                 // An unregistered console has no code; it is sent empty and the service refuses it.
-                string code = Convert.ToString(new ConsoleManager().GetActivationCode());
+                string code = new ConsoleManager().GetActivationCode() ?? "";
                 AgentStatusDTO status = AgentManager.ActivateAgent(txtServer.Text, code);
                 MessageBox.Show(status.IsActivated ? "The agent is activated." : status.Message, "Activate Agent");
             }

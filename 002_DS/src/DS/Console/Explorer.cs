@@ -54,6 +54,9 @@ namespace DS.Console
         private void PopulateDriveList()
         {
             this.Cursor = Cursors.WaitCursor;
+            // Cleared with no node selected: Mono would otherwise select the next root as the old
+            // ones go, running its AfterSelect.
+            tvFolders.SelectedNode = null;
             tvFolders.Nodes.Clear();
 
             try
@@ -70,11 +73,6 @@ namespace DS.Console
                 {
                     TreeNode newNode = new TreeNode("My Computer", (int)Explorer.ImageIndex.Computer, (int)Explorer.ImageIndex.Computer);
                     tvFolders.Nodes.Add(newNode);
-                    // Selecting this root lists the network's domains through tvFolders_AfterSelect.
-                    if (_canBrowseNetwork)
-                    {
-                        tvFolders.Nodes.Add(new TreeNode("Browse Network", (int)Explorer.ImageIndex.Computer, (int)Explorer.ImageIndex.Computer));
-                    }
 
                     //Get the drive list from the agent
                     BrowseResponse response = AgentManager.GetDrives(_server);
@@ -94,6 +92,11 @@ namespace DS.Console
                         // through the agent.
                         newNode = new TreeNode(folder.Path.ToString(), folder.ImageIndex, folder.SelectIndex);
                         driveNodeCollection.Add(newNode);
+                    }
+                    // Selecting this root lists the network's domains through tvFolders_AfterSelect.
+                    if (_canBrowseNetwork)
+                    {
+                        tvFolders.Nodes.Add(new TreeNode("Browse Network", (int)Explorer.ImageIndex.Computer, (int)Explorer.ImageIndex.Computer));
                     }
                 }
 
