@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DS.Console
@@ -90,14 +91,27 @@ namespace DS.Console
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
-            if (!confirmDiscard())
+            if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
+                exit();
             }
-            else if (e.CloseReason == CloseReason.UserClosing)
+        }
+
+        /// <summary>
+        /// Ends the program once every window's unsaved changes may be dropped. The question comes
+        /// before Controller.Exit, because Mono closes the windows one by one as it exits.
+        /// </summary>
+        private void exit()
+        {
+            foreach (ProfileWindow window in Application.OpenForms.OfType<ProfileWindow>().ToList())
             {
-                _controller.Exit();
+                if (!window.confirmDiscard())
+                {
+                    return;
+                }
             }
+            _controller.Exit();
         }
 
         private void mnuNew_Click(object sender, EventArgs e)
@@ -156,7 +170,7 @@ namespace DS.Console
 
         private void mnuExit_Click(object sender, EventArgs e)
         {
-            _controller.Exit();
+            exit();
         }
     }
 }
