@@ -152,34 +152,31 @@ namespace DS.Console
         /// </summary>
         private void saveStep(string id, ProcessType type)
         {
-            BaseDeploymentRequest step;
             if (type == ProcessType.Command)
             {
                 CommandRequest command = _profile.GetCommandProcess(id);
+                readStep(command, id);
                 command.Script = txtScript.Text;
-                step = command;
+                _profile.UpdateCommandProcess(command);
             }
             else
             {
                 FileTransferRequest transfer = _profile.GetFileTransferProcess(id);
+                readStep(transfer, id);
                 transfer.SourcePath = txtSource.Text;
                 transfer.DestinationDirectory = txtDestination.Text;
-                step = transfer;
+                _profile.UpdateFileTransferProcess(transfer);
             }
+            _selectedID = id;
+            stepsChanged();
+        }
+
+        private void readStep(BaseDeploymentRequest step, string id)
+        {
             step.ID = id;
             step.DestinationServer = txtServer.Text;
             step.Name = txtStepName.Text;
             step.Enabled = chkEnabled.Checked;
-            if (type == ProcessType.Command)
-            {
-                _profile.UpdateCommandProcess((CommandRequest)step);
-            }
-            else
-            {
-                _profile.UpdateFileTransferProcess((FileTransferRequest)step);
-            }
-            _selectedID = id;
-            stepsChanged();
         }
 
         private void stepsChanged()
