@@ -29,7 +29,7 @@ namespace DS.Console
         {
             if (_channel != null)
             {
-                _channel.Close();
+                serviceClose();
             }
             // The port comes from the agentTCPPort app setting. If the setting is missing,
             // Convert.ToInt32(null) gives 0 and the address uses port 0.
@@ -46,10 +46,19 @@ namespace DS.Console
 
         private void serviceClose()
         {
-            // Only an opened channel is closed. A faulted or created channel is left as it is.
+            // An opened channel is closed and a faulted one, which cannot be closed, is aborted. The
+            // factory goes with it, because the next call makes a new one.
             if (_channel != null && (_channel.State == CommunicationState.Opened))
             {
                 _channel.Close();
+            }
+            else if (_channel != null && _channel.State == CommunicationState.Faulted)
+            {
+                _channel.Abort();
+            }
+            if (_factory != null)
+            {
+                _factory.Abort();
             }
         }
 

@@ -240,14 +240,13 @@ namespace DS.Console
             InitListView();
             string[] pathParts = _specificSharePath.Split(@"\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
-            // When the given path names more than the host, only one node is added, for its last
-            // component, and the shares are not enumerated.
+            // When the given path names more than the host, only one node is added, for its share,
+            // and the other shares are not enumerated. selectSpecificSharePath walks on from there.
             if (pathParts.Length > 1)
             {
-                DirectoryInfo directoryInfo = new DirectoryInfo(@"\\" + _specificSharePath);
-                TreeNode newNode = new TreeNode(directoryInfo.Name, 2, 3);
-                newNode.Tag = @"\\" + nodeCurrent.Text + "\\" + directoryInfo.Name;
-                newNode.Name = directoryInfo.Name;
+                TreeNode newNode = new TreeNode(pathParts[1], 2, 3);
+                newNode.Tag = @"\\" + nodeCurrent.Text + "\\" + pathParts[1];
+                newNode.Name = pathParts[1];
                 nodeCurrent.Nodes.Add(newNode);
                 nodeCurrent = newNode;
                 nodeCurrent.ExpandAll();

@@ -21,7 +21,9 @@ namespace DS.Console
                 {
                     domains.Add(domain.Name);
                 }
+                domain.Dispose();
             }
+            root.Dispose();
             return domains;
         }
 
@@ -37,7 +39,9 @@ namespace DS.Console
                 {
                     computers.Add(computer.Name);
                 }
+                computer.Dispose();
             }
+            root.Dispose();
             return computers;
         }
 
