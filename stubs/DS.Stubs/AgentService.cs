@@ -144,7 +144,7 @@ namespace DS.Stubs
         {
             DeploymentResponse response = reply(new DeploymentResponse(), request);
             bool windows = Path.DirectorySeparatorChar == '\\';
-            string script = Path.GetTempFileName() + (windows ? ".cmd" : ".sh");
+            string script = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + (windows ? ".cmd" : ".sh"));
             try
             {
                 File.WriteAllText(script, request.Script);
