@@ -99,19 +99,19 @@ namespace DS.Console
             request.ErrorCode = 0;
         }
 
-        public static BrowseResponse GetDrives(string desinationServer)
+        public static BrowseResponse GetDrives(string destinationServer)
         {
             BrowseResponse res = null;
             BrowseRequest request = new BrowseRequest();
-            request.DestinationServer = desinationServer.Trim();
+            request.DestinationServer = destinationServer.Trim();
             // The untrimmed name is passed here, but GetAgentStatus trims it itself.
-            AgentStatusDTO status = GetAgentStatus(desinationServer);
+            AgentStatusDTO status = GetAgentStatus(destinationServer);
             // Returns a response holding only the server and the message, so callers must check
             // Message rather than expect a null or an exception.
             if (!status.IsRunning)
             {
                 res = new BrowseResponse();
-                res.DestinationServer = desinationServer;
+                res.DestinationServer = destinationServer;
                 res.Message = "Error: " + status.Message;
                 return res;
             }            
@@ -128,26 +128,26 @@ namespace DS.Console
             return res;
         }
 
-        public static BrowseResponse GetSubdirectories(string desinationServer, string path)
+        public static BrowseResponse GetSubdirectories(string destinationServer, string path)
         {
             BrowseResponse res = null;
             BrowseRequest request = new BrowseRequest();
-            request.DestinationServer = desinationServer.Trim();
+            request.DestinationServer = destinationServer.Trim();
             request.Path = path.Trim();
             // Same running check as GetDrives. Browsing a stopped agent yields an "Error: "
             // message response.
-            AgentStatusDTO status = GetAgentStatus(desinationServer);
+            AgentStatusDTO status = GetAgentStatus(destinationServer);
             if (!status.IsRunning)
             {
                 res = new BrowseResponse();
-                res.DestinationServer = desinationServer;
+                res.DestinationServer = destinationServer;
                 res.Message = "Error: " + status.Message;
                 return res;
             }
             try
             {
                 AgentProxy proxy = new AgentProxy();
-                res = proxy.GetSubdirecories(request);
+                res = proxy.GetSubdirectories(request);
             }
             catch (Exception ex)
             {
@@ -157,18 +157,18 @@ namespace DS.Console
             return res;
         }
 
-        public static BrowseResponse GetFiles(string desinationServer, string path)
+        public static BrowseResponse GetFiles(string destinationServer, string path)
         {
             BrowseResponse res = null;
             BrowseRequest request = new BrowseRequest();
-            request.DestinationServer = desinationServer.Trim();
+            request.DestinationServer = destinationServer.Trim();
             request.Path = path.Trim();
             // Same running check as GetDrives.
-            AgentStatusDTO status = GetAgentStatus(desinationServer);
+            AgentStatusDTO status = GetAgentStatus(destinationServer);
             if (!status.IsRunning)
             {
                 res = new BrowseResponse();
-                res.DestinationServer = desinationServer;
+                res.DestinationServer = destinationServer;
                 res.Message = "Error: " + status.Message;
                 return res;
             }

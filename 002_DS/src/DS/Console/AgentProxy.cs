@@ -226,7 +226,7 @@ namespace DS.Console
             return res;
         }
 
-        public BrowseResponse GetSubdirecories(BrowseRequest request)
+        public BrowseResponse GetSubdirectories(BrowseRequest request)
         {
             BrowseResponse res = null;
             try

@@ -26,46 +26,46 @@ namespace DS.Console
 
         public static void SaveDeploymentProfile(DeploymentProfile profile)
         {            
-            System.Text.StringBuilder buildr = new System.Text.StringBuilder();            
-            buildr.AppendLine("<profile>");
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();            
+            builder.AppendLine("<profile>");
             // Values are wrapped in CDATA so that characters like < and & need no escaping. A
             // value containing "]]>" would still break the file.
-            buildr.AppendLine("    <name><![CDATA[" + profile.Name + "]]></name>");
-            buildr.AppendLine("    <reportPath><![CDATA[" + profile.ReportPath + "]]></reportPath>");
-            buildr.AppendLine("    <processes>");
+            builder.AppendLine("    <name><![CDATA[" + profile.Name + "]]></name>");
+            builder.AppendLine("    <reportPath><![CDATA[" + profile.ReportPath + "]]></reportPath>");
+            builder.AppendLine("    <processes>");
             foreach (BaseDeploymentRequest req in profile.Processes)
             {
-                buildr.AppendLine("      <process>");
-                buildr.AppendLine("        <destinationServer><![CDATA[" + req.DestinationServer + "]]></destinationServer>");
-                buildr.AppendLine("        <name><![CDATA[" + req.Name + "]]></name>");
+                builder.AppendLine("      <process>");
+                builder.AppendLine("        <destinationServer><![CDATA[" + req.DestinationServer + "]]></destinationServer>");
+                builder.AppendLine("        <name><![CDATA[" + req.Name + "]]></name>");
                 // A bool is written as "True" or "False", which Convert.ToBoolean reads back on
                 // load.
-                buildr.AppendLine("        <enabled><![CDATA[" + req.Enabled + "]]></enabled>");
-                buildr.AppendLine("        <id><![CDATA[" + req.ID + "]]></id>");                
-                buildr.AppendLine("        <step><![CDATA[" + req.Step + "]]></step>");
+                builder.AppendLine("        <enabled><![CDATA[" + req.Enabled + "]]></enabled>");
+                builder.AppendLine("        <id><![CDATA[" + req.ID + "]]></id>");                
+                builder.AppendLine("        <step><![CDATA[" + req.Step + "]]></step>");
                 // The enum name is written, for example "Command". Load parses it
                 // case-insensitively with Enum.Parse.
-                buildr.AppendLine("        <type><![CDATA[" + ((ProcessType)req.Type).ToString() + "]]></type>");
+                builder.AppendLine("        <type><![CDATA[" + ((ProcessType)req.Type).ToString() + "]]></type>");
                 // Every type other than Command is cast to FileTransferRequest. Load makes the same
                 // split.
                 if (req.Type == ProcessType.Command)
                 {
-                    buildr.AppendLine("        <script><![CDATA[" + ((CommandRequest)req).Script + "]]></script>");
+                    builder.AppendLine("        <script><![CDATA[" + ((CommandRequest)req).Script + "]]></script>");
                 }
                 else
                 {
-                    buildr.AppendLine("        <destinationPath><![CDATA[" + ((FileTransferRequest)req).DestinationDirectory + "]]></destinationPath>");
-                    buildr.AppendLine("        <sourcePath><![CDATA[" + ((FileTransferRequest)req).SourcePath + "]]></sourcePath>");                                        
+                    builder.AppendLine("        <destinationPath><![CDATA[" + ((FileTransferRequest)req).DestinationDirectory + "]]></destinationPath>");
+                    builder.AppendLine("        <sourcePath><![CDATA[" + ((FileTransferRequest)req).SourcePath + "]]></sourcePath>");                                        
                 }
-                buildr.AppendLine("       </process>");
+                builder.AppendLine("       </process>");
             }
-            buildr.AppendLine("    </processes>");
-            buildr.AppendLine("</profile>");            
+            builder.AppendLine("    </processes>");
+            builder.AppendLine("</profile>");            
             // Overwrites any existing file at profile.Path. The writer uses UTF-8 with no
             // declaration, which matches XmlDocument's default on load.
             using (StreamWriter stream = new StreamWriter(profile.Path, false))
             {
-                stream.Write(buildr.ToString());
+                stream.Write(builder.ToString());
             }
         }
 
@@ -206,25 +206,25 @@ namespace DS.Console
 
         public static void SaveAuditProfile(AuditProfile profile)
         {
-            System.Text.StringBuilder buildr = new System.Text.StringBuilder();
-            buildr.AppendLine("<profile>");
-            buildr.AppendLine("    <name><![CDATA[" + profile.Name + "]]></name>");
-            buildr.AppendLine("    <reportPath><![CDATA[" + profile.ReportPath + "]]></reportPath>");
-            buildr.AppendLine("    <entities>");
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            builder.AppendLine("<profile>");
+            builder.AppendLine("    <name><![CDATA[" + profile.Name + "]]></name>");
+            builder.AppendLine("    <reportPath><![CDATA[" + profile.ReportPath + "]]></reportPath>");
+            builder.AppendLine("    <entities>");
             foreach (AuditRequest req in profile.AuditRequests)
             {
-                buildr.AppendLine("      <entity>");
+                builder.AppendLine("      <entity>");
                 // The element names id, server and path must stay in step with LoadAuditProfile.
-                buildr.AppendLine("        <id><![CDATA[" + req.ID + "]]></id>");
-                buildr.AppendLine("        <server><![CDATA[" + req.DestinationServer + "]]></server>");
-                buildr.AppendLine("        <path><![CDATA[" + req.Path + "]]></path>");                
-                buildr.AppendLine("      </entity>");
+                builder.AppendLine("        <id><![CDATA[" + req.ID + "]]></id>");
+                builder.AppendLine("        <server><![CDATA[" + req.DestinationServer + "]]></server>");
+                builder.AppendLine("        <path><![CDATA[" + req.Path + "]]></path>");                
+                builder.AppendLine("      </entity>");
             }
-            buildr.AppendLine("    </entities>");
-            buildr.AppendLine("</profile>");
+            builder.AppendLine("    </entities>");
+            builder.AppendLine("</profile>");
             using (StreamWriter stream = new StreamWriter(profile.Path, false))
             {
-                stream.Write(buildr.ToString());
+                stream.Write(builder.ToString());
             }
         }
 
