@@ -43,8 +43,8 @@ namespace DS.Tests
         public void UnattendedAuditReportsTheAgentsAssets()
         {
             AuditProfile profile = new AuditProfile { Name = "audit", Path = file("audit.xml"), ReportPath = file("report.txt") };
-            profile.CopyEntity("localhost", file("src"));
-            profile.CopyEntity("localhost", file("src", "sub", "*.txt"));
+            profile.AddEntity("localhost", file("src"));
+            profile.AddEntity("localhost", file("src", "sub", "*.txt"));
             profile.Save();
 
             Assert.AreEqual(0, new UnattendedProcess(new[] { "-A", profile.Path }).Run());
@@ -126,7 +126,7 @@ namespace DS.Tests
         public void RequestsOfAServerWithNoAgentFailAndTheReportIsWritten()
         {
             AuditProfile profile = new AuditProfile { ReportPath = file("report.txt") };
-            profile.CopyEntity(StandIns.NoAgent, file("src"));
+            profile.AddEntity(StandIns.NoAgent, file("src"));
 
             Assert.IsFalse(profile.RunAudit());
 

@@ -53,7 +53,7 @@ namespace DS.Tests
         public void AuditProfileRoundTripsThroughTheFile()
         {
             AuditProfile profile = new AuditProfile { Name = "Audit", ReportPath = "report.xml", Path = Path.Combine(StandIns.NewFolder(), "audit.xml") };
-            profile.CopyEntity("web1", @"C:\Windows\*.dll");
+            profile.AddEntity("web1", @"C:\Windows\*.dll");
             profile.Save();
 
             AuditProfile loaded = AuditProfile.Load(profile.Path);

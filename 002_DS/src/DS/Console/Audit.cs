@@ -107,7 +107,7 @@ namespace DS.Console
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            _profile.CopyEntity(txtServer.Text, txtPath.Text);
+            _profile.AddEntity(txtServer.Text, txtPath.Text);
             _profile.IsDirty = true;
             showRequests();
         }

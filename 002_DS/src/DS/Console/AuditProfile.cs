@@ -77,7 +77,7 @@ namespace DS.Console
         /// </summary>
         /// <param name="destinationServer"></param>
         /// <param name="path"></param>
-        public void CopyEntity(string destinationServer, string path)
+        public void AddEntity(string destinationServer, string path)
         {
             AuditRequest request = new AuditRequest { DestinationServer = destinationServer, Path = path };
             AuditRequests.Add(request);

@@ -129,7 +129,7 @@ namespace DS.Console
             return result;
         }
 
-        public string GetLink(Links ahref)
+        public string GetLink(Links link)
         {
             DSEWebSvc.Activator act = new DSEWebSvc.Activator();
             act.Proxy = InternetProxy.GetProxy();
@@ -137,7 +137,7 @@ namespace DS.Console
 
             try
             {
-                results = act.GetLink(ahref.ToString());
+                results = act.GetLink(link.ToString());
             }
             catch (Exception e)
             {

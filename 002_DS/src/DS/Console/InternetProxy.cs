@@ -7,20 +7,20 @@ namespace DS.Console
     {
         public static WebProxy GetProxy()
         {
-            const string filePath = "http://www.vendor.example/";
-            WebProxy model = null;
+            const string url = "http://www.vendor.example/";
+            WebProxy webProxy = null;
             IWebProxy proxy = WebRequest.DefaultWebProxy;
-            string proxyPath = proxy.GetProxy(new Uri(filePath)).ToString();
+            string proxyPath = proxy.GetProxy(new Uri(url)).ToString();
             // GetProxy returns the target URI itself when no proxy applies, so a differing string
             // means a proxy is configured; otherwise null is returned.
-            if (proxyPath != filePath)
+            if (proxyPath != url)
             {
-                model = new WebProxy(proxyPath);
-                model.BypassProxyOnLocal = true;
+                webProxy = new WebProxy(proxyPath);
+                webProxy.BypassProxyOnLocal = true;
                 // Uses the logged-on user's credentials for proxy authentication.
-                model.Credentials = CredentialCache.DefaultCredentials;
+                webProxy.Credentials = CredentialCache.DefaultCredentials;
             }
-            return model;
+            return webProxy;
         }
     }
 }

@@ -15,8 +15,8 @@ namespace DS.Console
             // Run Unattended            
             if (args.Length >= 2)
             {
-                UnattendedProcess us = new UnattendedProcess(args);
-                int res = us.Run();
+                UnattendedProcess process = new UnattendedProcess(args);
+                int res = process.Run();
                 // Sets the process exit code from the run result, then returns so the form is
                 // never shown.
                 exit(res);
