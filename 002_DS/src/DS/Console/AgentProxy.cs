@@ -1,6 +1,8 @@
 using System;
 using System.ServiceModel;
 using DS.Contracts;
+using DS.Contracts.DataContracts;
+using DS.Contracts.DataContracts.Audit;
 using DS.Contracts.DataContracts.Deployment;
 using DS.Contracts.DataContracts.Browse;
 using System.Configuration;
@@ -64,7 +66,7 @@ namespace DS.Console
 
         #region Proxy Methods
 
-        public DS.Contracts.DataContracts.Audit.AuditResponse RunAudit(DS.Contracts.DataContracts.Audit.AuditRequest request)
+        public AuditResponse RunAudit(AuditRequest request)
         {
             try
             {
@@ -82,9 +84,9 @@ namespace DS.Console
             }
         }
 
-        public DS.Contracts.DataContracts.Deployment.DeploymentResponse UploadFile(DS.Contracts.DataContracts.Deployment.FileTransferRequest request)
+        public DeploymentResponse UploadFile(FileTransferRequest request)
         {
-            DS.Contracts.DataContracts.Deployment.DeploymentResponse res;
+            DeploymentResponse res;
             try
             {
                 serviceOpen(request.DestinationServer);
@@ -105,9 +107,9 @@ namespace DS.Console
             return res;
         }
 
-        public DS.Contracts.DataContracts.Deployment.DeploymentResponse RunCommand(DS.Contracts.DataContracts.Deployment.CommandRequest request)
+        public DeploymentResponse RunCommand(CommandRequest request)
         {
-            DS.Contracts.DataContracts.Deployment.DeploymentResponse res;
+            DeploymentResponse res;
             try
             {
                 serviceOpen(request.DestinationServer);
@@ -131,9 +133,9 @@ namespace DS.Console
         /// TestConnection fails. Callers therefore always get a non-null DTO unless the status call
         /// throws.
         /// </summary>
-        public DS.Contracts.DataContracts.AgentStatusDTO GetAgentStatus(DS.Contracts.DataContracts.AgentStatusDTO request)
+        public AgentStatusDTO GetAgentStatus(AgentStatusDTO request)
         {
-            DS.Contracts.DataContracts.AgentStatusDTO res = request;
+            AgentStatusDTO res = request;
             res.IsRunning = false;
             res.ErrorCode = 1;
             res.Message = "The Agent Service does not appear to be running on " + request.DestinationServer + ".";
@@ -162,9 +164,9 @@ namespace DS.Console
             return res;
         }
 
-        public DS.Contracts.DataContracts.AgentStatusDTO ActivateAgent(DS.Contracts.DataContracts.AgentStatusDTO request)
+        public AgentStatusDTO ActivateAgent(AgentStatusDTO request)
         {
-            DS.Contracts.DataContracts.AgentStatusDTO res = request;
+            AgentStatusDTO res = request;
             try
             {
                 serviceOpen(request.DestinationServer);               

@@ -198,9 +198,7 @@ namespace DS.Console
                     //try and correlate the error message to something more meaninful
                     if (ex.Message.Contains("Invalid URI: The hostname could not be parsed."))
                     {
-                        string message = "";
-                        message = "One of the Server's defined in the asset request list contains an invalid name or IP.";
-                        throw new Exception(message);
+                        throw new Exception("One of the Server's defined in the asset request list contains an invalid name or IP.");
                     }
                     else
                         throw;
@@ -446,9 +444,7 @@ namespace DS.Console
         public static bool RunUnAttendedAudit(string profilePath)
         {
             AuditProfile profile = AuditProfile.Load(profilePath);
-            bool result = profile.RunAudit();
-
-            return result;
+            return profile.RunAudit();
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace DS.Console
                 builder.AppendLine("        <step><![CDATA[" + req.Step + "]]></step>");
                 // The enum name is written, for example "Command". Load parses it
                 // case-insensitively with Enum.Parse.
-                builder.AppendLine("        <type><![CDATA[" + ((ProcessType)req.Type).ToString() + "]]></type>");
+                builder.AppendLine("        <type><![CDATA[" + req.Type.ToString() + "]]></type>");
                 // Every type other than Command is cast to FileTransferRequest. Load makes the same
                 // split.
                 if (req.Type == ProcessType.Command)

@@ -221,7 +221,7 @@ namespace DS.Console
             
             try
             {
-                profile = (DeploymentProfile)DAL.LoadDeploymentProfile(path);
+                profile = DAL.LoadDeploymentProfile(path);
                 // Sorting by Step makes the list order the run order, whatever order the file
                 // stored the steps in.
                 profile.Processes.Sort();
@@ -386,9 +386,7 @@ namespace DS.Console
                 // replaced with a message that points at the server list.
                 if (ex.Message.Contains("Invalid URI: The hostname could not be parsed."))
                 {
-                    string message = "";
-                    message = "One of the Server's defined in the asset request list contains an invalid name or IP.";
-                    throw new Exception(message);
+                    throw new Exception("One of the Server's defined in the asset request list contains an invalid name or IP.");
                 }
                 else
                     throw;
@@ -405,7 +403,7 @@ namespace DS.Console
         public void DeleteProcess(string processID)
         {
             //find the process to be deleted
-            BaseDeploymentRequest process = (BaseDeploymentRequest)this.Processes.Find(p => p.ID == processID);
+            BaseDeploymentRequest process = this.Processes.Find(p => p.ID == processID);
 
             //remove it
             this.Processes.Remove(process);
@@ -589,9 +587,7 @@ namespace DS.Console
         public static bool RunUnAttendedDeployment(string profilePath)
         {
             DeploymentProfile profile = DeploymentProfile.Load(profilePath);
-            bool success = profile.RunDeployment();
-
-            return success;
+            return profile.RunDeployment();
         }
 
         #endregion

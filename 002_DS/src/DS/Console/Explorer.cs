@@ -90,7 +90,7 @@ namespace DS.Console
                     {
                         // Drive nodes have no Tag, so selecting one goes to PopulateDirectory
                         // through the agent.
-                        newNode = new TreeNode(folder.Path.ToString(), folder.ImageIndex, folder.SelectIndex);
+                        newNode = new TreeNode(folder.Path, folder.ImageIndex, folder.SelectIndex);
                         driveNodeCollection.Add(newNode);
                     }
                     // Selecting this root lists the network's domains through tvFolders_AfterSelect.

@@ -16,10 +16,9 @@ namespace DS.Console
             if (args.Length >= 2)
             {
                 UnattendedProcess process = new UnattendedProcess(args);
-                int res = process.Run();
                 // Sets the process exit code from the run result, then returns so the form is
                 // never shown.
-                exit(res);
+                exit(process.Run());
                 return;
             }
             Application.EnableVisualStyles();
