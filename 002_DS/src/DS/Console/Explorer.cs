@@ -222,7 +222,7 @@ namespace DS.Console
                 {
                     // The child keeps its full UNC path in Tag, so selecting it comes back here.
                     // Its Name is used as the key that selectSpecificSharePath looks up.
-                    TreeNode newNode = new TreeNode(subDirectory.Name, 2, 3);
+                    TreeNode newNode = new TreeNode(subDirectory.Name, (int)Explorer.ImageIndex.ClosedFolder, (int)Explorer.ImageIndex.OpenFolder);
                     newNode.Tag = uncPath + "\\" + subDirectory.Name;                    
                     newNode.Name = subDirectory.Name;
                     nodeCurrent.Nodes.Add(newNode);
@@ -244,7 +244,7 @@ namespace DS.Console
             // and the other shares are not enumerated. selectSpecificSharePath walks on from there.
             if (pathParts.Length > 1)
             {
-                TreeNode newNode = new TreeNode(pathParts[1], 2, 3);
+                TreeNode newNode = new TreeNode(pathParts[1], (int)Explorer.ImageIndex.ClosedFolder, (int)Explorer.ImageIndex.OpenFolder);
                 newNode.Tag = @"\\" + nodeCurrent.Text + "\\" + pathParts[1];
                 newNode.Name = pathParts[1];
                 nodeCurrent.Nodes.Add(newNode);
@@ -256,7 +256,7 @@ namespace DS.Console
             List<string> shares = NetworkBrowser.GetShares(nodeCurrent.Text);
             foreach (string share in shares)
             {
-                TreeNode newNode = new TreeNode(share, 2, 3);
+                TreeNode newNode = new TreeNode(share, (int)Explorer.ImageIndex.ClosedFolder, (int)Explorer.ImageIndex.OpenFolder);
                 // The Tag contains \\, so selecting this node routes to populateShare.
                 newNode.Tag = @"\\" + nodeCurrent.Text + "\\" + share;
                 newNode.Name = share;
@@ -430,8 +430,7 @@ namespace DS.Console
 
         #region ImageIndex
         /// <summary>
-        /// The order must match the image list positions. The literals 2 and 3 used for folders are
-        /// ClosedFolder and OpenFolder.
+        /// The order must match the image list positions.
         /// </summary>
         enum ImageIndex
         {
