@@ -142,7 +142,7 @@ namespace DS.Console
         {
             // True means no step with this ID was found. Then the request is appended as a new
             // step.
-            bool exists = true;
+            bool isNew = true;
             // Only file transfer steps are searched. A command step with the same ID would not be
             // updated, and the request would be appended beside it.
             List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.FileTransfer);
@@ -150,7 +150,7 @@ namespace DS.Console
             {
                 if (deployment.ID == process.ID)
                 {
-                    exists = false;
+                    isNew = false;
                     deployment.DestinationServer = process.DestinationServer;
                     deployment.DestinationDirectory = process.DestinationDirectory;
                     deployment.SourcePath = process.SourcePath;
@@ -160,7 +160,7 @@ namespace DS.Console
                 }
             }
 
-            if (exists)
+            if (isNew)
                 this.Processes.Add(process);
 
             this.InitStatus(this.Processes);
@@ -180,7 +180,7 @@ namespace DS.Console
 
         public void UpdateCommandProcess(CommandRequest process)
         {
-            bool exists = true;
+            bool isNew = true;
             // Only command steps are searched. A file transfer step with the same ID would not be
             // updated, and the request would be appended beside it.
             List<BaseDeploymentRequest> deployments = this.Processes.FindAll(p => p.Type == ProcessType.Command);
@@ -188,7 +188,7 @@ namespace DS.Console
             {
                 if (deployment.ID == process.ID)
                 {
-                    exists = false;
+                    isNew = false;
                     deployment.DestinationServer = process.DestinationServer;
                     
                     deployment.Enabled = process.Enabled;
@@ -198,7 +198,7 @@ namespace DS.Console
                 }
             }
 
-            if (exists)
+            if (isNew)
                 this.Processes.Add(process);
 
             this.InitStatus(this.Processes);
